@@ -105,6 +105,15 @@ public class Ads : MonoBehaviour
 		// Load the interstitial with the request.
 		interstitial.LoadAd(request);
 	}
+	//request and load the video interstitial, with its events
+	public void RequestVideoAd()
+	{
+		VideoInterstitial = new InterstitialAd(InterstitialAdID);
+		VideoInterstitial.OnAdLoaded += HandleOnAdLoaded;
+		VideoInterstitial.OnAdOpening += HandleOnAdOpening;
+		VideoInterstitial.OnAdClosed += HandleOnAdClose;
+		VideoInterstitial.LoadAd(new AdRequest.Builder().Build());
+	}
 	//shows intersticial
 	public void showInterstitial(){
 		if(interstitial.IsLoaded()){

@@ -240,7 +240,7 @@ public class GamePlayManager : MonoBehaviour {
 		
 		gameOverScreen.SetActive(true);
         playerIconImage.sprite = playerIconSprites[PlayerPrefs.GetInt("playerIconID")];
-        playerNameText.text = PlayerPrefs.GetString("PlayerName", "You");
+        playerNameText.text = PlayerPrefs.GetString("playerName", "You");
 
         playerPositionImage.sprite = positionSprites[playerFinalPosition];
         AIPlayerIconImages[playerFinalPosition].sprite = playerIconSprites[PlayerPrefs.GetInt("playerIconID")];

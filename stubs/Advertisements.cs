@@ -1,0 +1,28 @@
+// Stand-in for the Unity Ads SDK (UnityEngine.Advertisements). No network here: a video is ready
+// unless a test switches that off, and showing one prints a line and finishes it.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool ready = true;
+
+        public static bool IsReady() { return ready; }
+
+        public static bool IsReady(string placementId) { return ready; }
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            Console.WriteLine("Video ad shown: " + placementId);
+            options.resultCallback(ShowResult.Finished);
+        }
+    }
+}
