@@ -210,6 +210,7 @@ public class AIControll : MonoBehaviour {
             // Limits this to one results entry per car and also stops distanceTravelled updates in
             // LateUpdate.
             testBool = false;
+            reachedFinishLine = true;
 
         }
     }

@@ -60,7 +60,9 @@ namespace UnityEngine
         {
             this.name = name;
             Engine.objects.Add(this);
-            transform = AddComponent<Transform>();
+            transform = new Transform();
+            transform.gameObject = this;
+            components.Add(transform);
         }
 
         public bool activeSelf { get { return active; } }
