@@ -26,7 +26,9 @@ public static class Program
         string arg = words.Length > 1 ? words[1] : null;
         if (words.Length == 0)
             return;
-        if (words[0] == "wait")
+        if (arg != null && words[0] != "wait" && words[0] != "load" && !words[0].Contains(".") && GameObject.Find(arg) == null)
+            Console.WriteLine("No " + arg + " here.");
+        else if (words[0] == "wait")
             Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
         else if (words[0] == "show")
             Show(arg);
@@ -111,8 +113,7 @@ public static class Program
                 if (c is Text)
                     line += " \"" + ((Text)c).text + "\"";
                 if (c is Image)
-                    line += " sprite " + Value(((Image)c).sprite) + " fill " + ((Image)c).fillAmount.ToString("0.##")
-                        + (((Image)c).color.ToString() == Color.white.ToString() ? "" : " " + ((Image)c).color);
+                    line += " sprite " + Value(((Image)c).sprite) + " fill " + ((Image)c).fillAmount.ToString("0.##") + " " + ((Image)c).color;
                 if (c is Button)
                     line += ((Button)c).interactable ? " interactable" : " not interactable";
                 if (c is Scrollbar)

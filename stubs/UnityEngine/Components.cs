@@ -87,7 +87,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = new Vector3(1f, 1f, 1f);
+        public Vector3 size = new Vector3(1f, 1f, 1f);
     }
 
     public class Terrain : Behaviour
