@@ -40,9 +40,8 @@ namespace UnityEngine
         public static Object FindObjectOfType(System.Type type)
         {
             foreach (GameObject go in Engine.Live())
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c))
-                        return c;
+                if (go.FindComponent(type) != null)
+                    return go.FindComponent(type);
             return null;
         }
 
@@ -100,7 +99,7 @@ namespace UnityEngine
             return c;
         }
 
-        Component FindComponent(System.Type type)
+        internal Component FindComponent(System.Type type)
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c))
