@@ -26,7 +26,7 @@ public static class Program
         string arg = words.Length > 1 ? words[1] : null;
         if (words.Length == 0)
             return;
-        if (arg != null && words[0] != "wait" && words[0] != "load" && !words[0].Contains(".") && GameObject.Find(arg) == null)
+        if ((words[0] == "show" || words[0] == "press" || words[0] == "release") && arg != null && GameObject.Find(arg) == null)
             Console.WriteLine("No " + arg + " here.");
         else if (words[0] == "wait")
             Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));

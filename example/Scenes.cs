@@ -212,6 +212,7 @@ public static class Scenes
         MapFollowCamera map = Obj("MinimapCamera").AddComponent<MapFollowCamera>();
         map.thisCamera = map.gameObject.AddComponent<Camera>();
 
+        AudioClip start = Clip("nitroStart"), loop = Clip("nitroLoop"), cylinderCatch = Clip("nitroCatch");
         g.carsPrefabs = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
@@ -227,9 +228,9 @@ public static class Scenes
             player.NitroWindEffect = Add<MeshRenderer>("windEffect", car);
             player.NitroWindEffect.sharedMaterial = new Material("Wind") { color = new Color(1f, 1f, 1f, 0f) };
             player.extraSoundsAudioSource = car.GetComponent<AudioSource>();
-            player.NitroBoostStartSound = Clip("nitroStart");
-            player.NitroBoostLoopSound = Clip("nitroLoop");
-            player.NitroCylenderCatchSound = Clip("nitroCatch");
+            player.NitroBoostStartSound = start;
+            player.NitroBoostLoopSound = loop;
+            player.NitroCylenderCatchSound = cylinderCatch;
         }
         g.AICarsPrefabs = new GameObject[3];
         Texture[] positions = new Texture[5];
@@ -247,9 +248,9 @@ public static class Scenes
             ai.positionMeshRenderer.sharedMaterial = new Material("Marker");
             ai.positionSprites = positions;
             ai.extraSoundsAudioSource = car.GetComponent<AudioSource>();
-            ai.NitroBoostStartSound = Clip("nitroStart");
-            ai.NitroBoostLoopSound = Clip("nitroLoop");
-            ai.NitroCylenderCatchSound = Clip("nitroCatch");
+            ai.NitroBoostStartSound = start;
+            ai.NitroBoostLoopSound = loop;
+            ai.NitroCylenderCatchSound = cylinderCatch;
         }
         // A pickup spans every lane.
         g.nitroPrefab = Obj("NitroPickup");
