@@ -136,13 +136,13 @@ public class Ads : MonoBehaviour
             ShowOptions Adoptions = new ShowOptions();
             Adoptions.resultCallback = HandleShowResult;
             Advertisement.Show("rewardedVideo", Adoptions);
-			_mainMenu.RewardPlayer ();
         }
     }
     void HandleShowResult(ShowResult result) {
         switch (result) {
         case ShowResult.Finished:
             Debug.Log("The ad was successfully shown.");
+			_mainMenu.RewardPlayer ();
             break;
         case ShowResult.Skipped:
             Debug.Log("The ad was skipped before reaching the end.");

@@ -72,7 +72,7 @@ public class GamePlayManager : MonoBehaviour {
 
     private CarUpgradeData _CUD;
 
-    private Vector3 InstPos;
+    private System.Collections.Generic.Queue<Vector3> InstPos = new System.Collections.Generic.Queue<Vector3>();
 
     void Start()
     {
@@ -119,7 +119,7 @@ public class GamePlayManager : MonoBehaviour {
                 for (int i = 0; i < distanceTravelledArray.Length; i++)
                 { //cycle through postiions of all players by finding maximu distance and determining their position
                     tempPositions[i] = System.Array.IndexOf(distanceTravelledArray, Mathf.Max(distanceTravelledArray));
-                    distanceTravelledArray[tempPositions[i]] = 0f;
+                    distanceTravelledArray[tempPositions[i]] = float.MinValue;
                     assignPosition(tempPositions[i], i);
                 }
             }
@@ -219,12 +219,12 @@ public class GamePlayManager : MonoBehaviour {
     }
     public void regenerateNitro(Vector3 position)//schedules a new pick up at the given position after a short delay
     {
-        InstPos = position;
+        InstPos.Enqueue(position);
         Invoke("instantiateNitro", 3f);
     }
-    public void instantiateNitro()//add a pick up object at the stored position on the track
+    public void instantiateNitro()//add a pick up object at the oldest stored position on the track
     {
-        Instantiate(nitroPrefab, InstPos, nitroPrefab.transform.rotation);
+        Instantiate(nitroPrefab, InstPos.Dequeue(), nitroPrefab.transform.rotation);
     }
     //Game Over () will be called when the player wins the event i.e. comes first on the track
 	//it also sets player to game over/lose state

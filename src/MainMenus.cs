@@ -140,9 +140,9 @@ public class MainMenus : MonoBehaviour {
 		carModels [currentSelectedCar].SetActive (true);
 
 
-		masterVolume = PlayerPrefs.GetFloat ("masterVolume", 1f);
-		sfxVolume = PlayerPrefs.GetFloat ("sfxVolume", 1f);
-		musicVolume = PlayerPrefs.GetFloat ("musicVolume", 1f);
+		masterVolume = PlayerPrefs.GetFloat ("Volume", 1f);
+		AudioListener.volume = sfxVolume = PlayerPrefs.GetFloat ("SFXVolume", 1f);
+		musicVolume = PlayerPrefs.GetFloat ("MusicVolume", 1f);
 
         AvailableCash.text = PlayerPrefs.GetInt ("cash", 300).ToString();
 
@@ -217,7 +217,7 @@ public class MainMenus : MonoBehaviour {
 		
 
 		int temp_AC = PlayerPrefs.GetInt ("cash", 300);
-        if (temp_AC > price)
+        if (temp_AC >= price)
         {
             PlayerPrefs.SetInt("cash", temp_AC - price);
             PlayerPrefs.SetInt("Car" + gurageSelectedCar + upgradeMode, updateLevel);
@@ -363,7 +363,7 @@ public class MainMenus : MonoBehaviour {
      
         int availableCash = PlayerPrefs.GetInt("cash", 300);
         int currentCarPrice = gurageSelectedCar * 2000;
-        if (currentCarPrice < availableCash)
+        if (currentCarPrice <= availableCash)
         {
            
             showPopup("Vehicle has been unlocked, Enjoy racing.");

@@ -56,7 +56,7 @@ public class playerSetupControlls : MonoBehaviour {
             if (NitroBoostAvailable > 0.1f)
             {
                 NitroBoostAvailable = NitroActiveTime - Time.time;
-                _dashboardDisplay.nitroBar.fillAmount = NitroBoostAvailable / 10;
+                _dashboardDisplay.nitroBar.fillAmount = NitroBoostAvailable / nitroUpgrade;
                 if (CarController.speed > 75)
                 {
                     NitroWindEffect.material.color = new Color(1, 1, 1, (CarController.speed - 75) / 150);
@@ -98,7 +98,7 @@ public class playerSetupControlls : MonoBehaviour {
     }
     public void StartNitroBoost()
 	{
-        carCamera.cameraZoom();
+        if (carCamera) carCamera.cameraZoom();
         extraSoundsAudioSource.PlayOneShot (NitroBoostStartSound);
 		extraSoundsAudioSource.Play ();
 		
@@ -120,7 +120,7 @@ public class playerSetupControlls : MonoBehaviour {
 
 	public void StopNitroBoost()
 	{
-        carCamera.cameraZoomEnd();
+        if (carCamera) carCamera.cameraZoomEnd();
         NitroWindEffect.material.color = new Color(1, 1, 1,.0f);
 		extraSoundsAudioSource.Stop ();
 		

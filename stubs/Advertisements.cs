@@ -1,5 +1,6 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements). No network here: a video is ready
-// unless a test switches that off, and showing one prints a line and finishes it.
+// unless a test switches that off, and showing one prints a line and ends it as finished, unless a
+// test sets another result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,6 +16,8 @@ namespace UnityEngine.Advertisements
     {
         public static bool ready = true;
 
+        public static ShowResult result = ShowResult.Finished;
+
         public static bool IsReady() { return ready; }
 
         public static bool IsReady(string placementId) { return ready; }
@@ -22,7 +25,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("Video ad shown: " + placementId);
-            options.resultCallback(ShowResult.Finished);
+            options.resultCallback(result);
         }
     }
 }

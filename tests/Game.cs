@@ -15,6 +15,7 @@ public static class Game
     {
         Engine.Reset();
         Advertisement.ready = true;
+        Advertisement.result = ShowResult.Finished;
         UnityEngine.Random.InitState(7);
         return Printed(Scenes.Start);
     }

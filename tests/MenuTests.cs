@@ -42,17 +42,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void BuyingACarNeedsCashAboveItsPrice()
+    public void BuyingACarNeedsItsPrice()
     {
         Do("MainMenus.gurageNextBackCar true", "MainMenus.buyCar 0");
         Assert.Equal("Can not buy, insufficient Cash, please win races or watch reward video to earn cash.", Text("popupMessageText"));
-        PlayerPrefs.SetInt("cash", 2000);
+        PlayerPrefs.SetInt("cash", 1999);
         Do("MainMenus.buyCar 0");
         Assert.Equal(0, PlayerPrefs.GetInt("CarLockedStatus1"));
-        PlayerPrefs.SetInt("cash", 2500);
+        PlayerPrefs.SetInt("cash", 2000);
         Do("MainMenus.buyCar 0");
         Assert.Equal("Vehicle has been unlocked, Enjoy racing.", Text("popupMessageText"));
-        Assert.Equal("500", Text("AvailableCash"));
+        Assert.Equal("0", Text("AvailableCash"));
         Assert.NotNull(Find("SelectButton"));
         Do("MainMenus.gurageNextBackCar true", "MainMenus.gurageNextBackCar false");
         Assert.NotNull(Find("SelectButton"));
@@ -79,7 +79,7 @@ public class MenuTests
         Assert.Equal("3000", Text("AvailableCash"));
         Assert.Equal(3, PlayerPrefs.GetInt("upgradePurchased"));
         Assert.Equal(3, PlayerPrefs.GetInt("Car0NitroUpgradeLevel"));
-        PlayerPrefs.SetInt("cash", 5000);
+        PlayerPrefs.SetInt("cash", 4999);
         Do("MainMenus.SetUpgradeMode AccUpgradeLevel", "MainMenus.buyCarUpdate 2");
         Assert.Equal("Can not buy, insufficient Cash, please win races or watch reward video to earn cash.", Text("popupMessageText"));
         Assert.Equal(0, PlayerPrefs.GetInt("Car0AccUpgradeLevel"));
@@ -122,12 +122,15 @@ public class MenuTests
     }
 
     [Fact]
-    public void RewardVideoPaysOnlyWhenReady()
+    public void RewardVideoPaysOnlyWhenReadyAndWatched()
     {
         Do("MainMenus.showRewardVideo");
         Assert.Equal("You have been rewarded 300 cash.", Text("popupMessageText"));
         Assert.Equal("600", Text("AvailableCash"));
         Assert.Equal(300, PlayerPrefs.GetInt("totalCashEarned"));
+        Advertisement.result = ShowResult.Skipped;
+        Do("MainMenus.showRewardVideo");
+        Assert.Equal("600", Text("AvailableCash"));
         Advertisement.ready = false;
         Do("MainMenus.showRewardVideo");
         Assert.Equal("Video Ad not available at the moment, try again later.", Text("popupMessageText"));
