@@ -17,9 +17,9 @@ public class RCCCarControllerV2 : MonoBehaviour
     void Update()
     {
         float throttle = 1f, dt = Time.deltaTime;
-        RCCMobileButtons buttons = FindObjectOfType<RCCMobileButtons>();
         if (tag == "Player")
         {
+            RCCMobileButtons buttons = FindObjectOfType<RCCMobileButtons>();
             throttle = buttons ? buttons.gasButton.GetComponent<RCCUIController>().input : 0f;
             if (buttons)
                 brakeInput = buttons.brakeButton.GetComponent<RCCUIController>().input;
@@ -31,8 +31,8 @@ public class RCCCarControllerV2 : MonoBehaviour
         else
             speed = Mathf.Min(speed + (throttle * engineTorque * 0.01f - brakeInput * 100f) * dt, maxspeed);
         transform.position = transform.position + transform.rotation * Vector3.forward * (speed / 3.6f * dt);
-        RCCDashboardInputs dashboard = FindObjectOfType<RCCDashboardInputs>();
-        if (tag == "Player" && dashboard)
+        RCCDashboardInputs dashboard = tag == "Player" ? FindObjectOfType<RCCDashboardInputs>() : null;
+        if (dashboard)
         {
             dashboard.KMH = speed < 0f ? -speed : speed;
             dashboard.RPM = minEngineRPM + (maxEngineRPM - minEngineRPM) * dashboard.KMH / maxspeed;
