@@ -111,9 +111,9 @@ public class AIControll : MonoBehaviour {
         {
             // Adds 40% of stock torque and 50% of the stock RPM limits; e.g. stock torque 500
             // becomes 700.
-            CarController.engineTorque = CarController.engineTorque += OrignalEngineTorque * .4f;
-            CarController.maxEngineRPM = CarController.maxEngineRPM += OrignalMaxRPM * .5f;
-            CarController.minEngineRPM = CarController.minEngineRPM += OrignalMinRPM * .5f;
+            CarController.engineTorque += OrignalEngineTorque * .4f;
+            CarController.maxEngineRPM += OrignalMaxRPM * .5f;
+            CarController.minEngineRPM += OrignalMinRPM * .5f;
             for (int i = 0; i < NitroParticleTransform.childCount; i++)
             {
                 NitroParticleTransform.GetChild(i).GetComponent<ParticleSystem>().Play();

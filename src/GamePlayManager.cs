@@ -139,8 +139,7 @@ public class GamePlayManager : MonoBehaviour {
     }
     public GameObject createRandomAICars(Transform trans)
     {
-        GameObject AICar = Instantiate(AICarsPrefabs[Random.Range(0, AICarsPrefabs.Length)] as GameObject, trans.position, trans.rotation);
-        return AICar;
+        return Instantiate(AICarsPrefabs[Random.Range(0, AICarsPrefabs.Length)], trans.position, trans.rotation);
     }
     public void StartGamePlay()//instanciates all the obects on the game, it setsup the level with the AI cars, and and the races player and all its upgrades and controlls
     {
@@ -173,7 +172,7 @@ public class GamePlayManager : MonoBehaviour {
             }
             else
             {
-                ControlPlayer = Instantiate(carsPrefabs[selectedCar], InitialPositions[selectedTrack].transform.GetChild(i).position, InitialPositions[selectedTrack].transform.GetChild(i).rotation) as GameObject;
+                ControlPlayer = Instantiate(carsPrefabs[selectedCar], InitialPositions[selectedTrack].transform.GetChild(i).position, InitialPositions[selectedTrack].transform.GetChild(i).rotation);
                 _CUD = ControlPlayer.GetComponent<CarUpgradeData>();
                 ControlPlayer.GetComponent<RCCCarControllerV2>().engineTorque =_CUD.AcclerationUpgrades[playerCarUpgrades[0]];
                 ControlPlayer.GetComponent<RCCCarControllerV2>().maxspeed = _CUD.TopSpeedUpgrades[playerCarUpgrades[1]];

@@ -124,7 +124,7 @@ public class MainMenus : MonoBehaviour {
      
         if (!GameObject.FindWithTag("Ads"))
         {
-            GameObject go = Instantiate(AdsPrefab) as GameObject;
+            GameObject go = Instantiate(AdsPrefab);
             DontDestroyOnLoad(go);
             _ads = go.GetComponent<Ads>();
             _ads._mainMenu = GetComponent<MainMenus>();

@@ -9,7 +9,7 @@ public class stageLevelDetails : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		numberOfStars = PlayerPrefs.GetInt ("Level" + gameObject.name.ToString () + "Stars", 0);
+		numberOfStars = PlayerPrefs.GetInt ("Level" + gameObject.name + "Stars", 0);
 		UpdateStarsStatus (numberOfStars);
 
 		if (gameObject.name != "0" && int.Parse (gameObject.name) * 3 < FindObjectOfType<MainMenus> ().starsPlayerHas) {

@@ -9,8 +9,8 @@ public class testScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        temp1 = Instantiate(cars[0], startPoitions[0].position, startPoitions[0].rotation) as GameObject;
-        temp2 = Instantiate(cars[1], startPoitions[1].position, startPoitions[1].rotation) as GameObject;
+        temp1 = Instantiate(cars[0], startPoitions[0].position, startPoitions[0].rotation);
+        temp2 = Instantiate(cars[1], startPoitions[1].position, startPoitions[1].rotation);
         temp1.GetComponent<RCCCarControllerV2>().canControl = true;
         temp1.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
         temp2.GetComponent<RCCCarControllerV2>().canControl = true;
