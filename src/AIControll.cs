@@ -84,7 +84,7 @@ public class AIControll : MonoBehaviour {
             else
               StopNitroBoost();
         }
-        if (gotWayPoint && testBool)
+        if (gotWayPoint && isRacing)
         {
             // Each waypoint counts 1000 plus the distance from the previous waypoint; e.g.
             // waypoint 3 and 40 units past it gives 3040.
@@ -180,10 +180,10 @@ public class AIControll : MonoBehaviour {
         positionMeshRenderer.material.mainTexture = positionSprites[PosIndex];
     }
 
-    bool testBool=true;
+    bool isRacing=true;
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag.Equals("FinishLine") && testBool)
+        if (other.tag.Equals("FinishLine") && isRacing)
         {
             // Name and icon take the first empty slot, and the time takes the first zero slot; the
             // two arrays are filled independently.
@@ -209,7 +209,7 @@ public class AIControll : MonoBehaviour {
             _gamePlayManager.refreshGameOverScreen();
             // Limits this to one results entry per car and also stops distanceTravelled updates in
             // LateUpdate.
-            testBool = false;
+            isRacing = false;
             reachedFinishLine = true;
 
         }

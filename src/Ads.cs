@@ -133,9 +133,9 @@ public class Ads : MonoBehaviour
 	//shows video add when it is supose to
 	public void showVideoAd(){
         if (Advertisement.IsReady()) {
-            ShowOptions Adoptions = new ShowOptions();
-            Adoptions.resultCallback = HandleShowResult;
-            Advertisement.Show("rewardedVideo", Adoptions);
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleShowResult;
+            Advertisement.Show("rewardedVideo", options);
         }
     }
     void HandleShowResult(ShowResult result) {

@@ -216,15 +216,15 @@ public class MainMenus : MonoBehaviour {
         
 		
 
-		int temp_AC = PlayerPrefs.GetInt ("cash", 300);
-        if (temp_AC >= price)
+		int availableCash = PlayerPrefs.GetInt ("cash", 300);
+        if (availableCash >= price)
         {
-            PlayerPrefs.SetInt("cash", temp_AC - price);
+            PlayerPrefs.SetInt("cash", availableCash - price);
             PlayerPrefs.SetInt("Car" + gurageSelectedCar + upgradeMode, updateLevel);
             showPopup("Item purchased and installed.");
             AvailableCash.text = PlayerPrefs.GetInt("cash", 300).ToString();
-            int temp = PlayerPrefs.GetInt("upgradePurchased");
-            PlayerPrefs.SetInt("upgradePurchased", temp + 1);
+            int purchased = PlayerPrefs.GetInt("upgradePurchased");
+            PlayerPrefs.SetInt("upgradePurchased", purchased + 1);
             updateCarData(gurageSelectedCar);
         }
         else
@@ -243,25 +243,25 @@ public class MainMenus : MonoBehaviour {
 		float NitroMax = 22;
 		CarUpgradeData CUD = carModels [carIndex].GetComponent<CarUpgradeData> ();
 
-		int temp = PlayerPrefs.GetInt ("Car" + carIndex + "AccUpgradeLevel");
-		UpgradeDetailsSliders [0].fillAmount = (CUD.AcclerationUpgrades [temp]) / AccMax;
+		int upgradeLevel = PlayerPrefs.GetInt ("Car" + carIndex + "AccUpgradeLevel");
+		UpgradeDetailsSliders [0].fillAmount = (CUD.AcclerationUpgrades [upgradeLevel]) / AccMax;
 		GarageDetailsSliders [0].fillAmount = UpgradeDetailsSliders [0].fillAmount;
-		deactiveGameObects (AcclerationUpgradeButtons, temp);
+		deactiveGameObects (AcclerationUpgradeButtons, upgradeLevel);
 
-		temp = PlayerPrefs.GetInt ("Car" + carIndex + "SpeedUpgradeLevel");
-		UpgradeDetailsSliders [1].fillAmount = (CUD.TopSpeedUpgrades [temp]) / SpeedMax;
+		upgradeLevel = PlayerPrefs.GetInt ("Car" + carIndex + "SpeedUpgradeLevel");
+		UpgradeDetailsSliders [1].fillAmount = (CUD.TopSpeedUpgrades [upgradeLevel]) / SpeedMax;
 		GarageDetailsSliders [1].fillAmount = UpgradeDetailsSliders [1].fillAmount;
-		deactiveGameObects (TopSpeedUpgradeButtons, temp);
+		deactiveGameObects (TopSpeedUpgradeButtons, upgradeLevel);
 
-		temp = PlayerPrefs.GetInt ("Car" + carIndex + "HandelUpgradeLevel");
-		UpgradeDetailsSliders [2].fillAmount = (CUD.HandlingUpgrades [temp]) / HandleMax;
+		upgradeLevel = PlayerPrefs.GetInt ("Car" + carIndex + "HandelUpgradeLevel");
+		UpgradeDetailsSliders [2].fillAmount = (CUD.HandlingUpgrades [upgradeLevel]) / HandleMax;
 		GarageDetailsSliders [2].fillAmount = UpgradeDetailsSliders [2].fillAmount;
-		deactiveGameObects (HandelingUpgradeButtons, temp);
+		deactiveGameObects (HandelingUpgradeButtons, upgradeLevel);
 
-		temp = PlayerPrefs.GetInt ("Car" + carIndex + "NitroUpgradeLevel");
-		UpgradeDetailsSliders [3].fillAmount = (CUD.NitroUpgrades [temp]) / NitroMax;
+		upgradeLevel = PlayerPrefs.GetInt ("Car" + carIndex + "NitroUpgradeLevel");
+		UpgradeDetailsSliders [3].fillAmount = (CUD.NitroUpgrades [upgradeLevel]) / NitroMax;
 		GarageDetailsSliders [3].fillAmount = UpgradeDetailsSliders [3].fillAmount;
-		deactiveGameObects (NitroUpgradeButtons, temp);
+		deactiveGameObects (NitroUpgradeButtons, upgradeLevel);
 	}
 
     void deactiveGameObects(Button[] arr,int activeIndex)
@@ -309,8 +309,8 @@ public class MainMenus : MonoBehaviour {
 				updateCarData (gurageSelectedCar);
 				carModels [gurageSelectedCar].SetActive (true);
 				
-				int temp = PlayerPrefs.GetInt ("CarLockedStatus"+gurageSelectedCar);
-				if (gurageSelectedCar != 0 && temp == 1) {
+				int lockedStatus = PlayerPrefs.GetInt ("CarLockedStatus"+gurageSelectedCar);
+				if (gurageSelectedCar != 0 && lockedStatus == 1) {
 					SelectBuyButtons [0].SetActive (false);
 					SelectBuyButtons [1].SetActive (true);
 					upgradeButton.interactable = true;
@@ -337,8 +337,8 @@ public class MainMenus : MonoBehaviour {
 				updateCarData (gurageSelectedCar);
 				carModels [gurageSelectedCar].SetActive (true);
 
-				int temp = PlayerPrefs.GetInt ("CarLockedStatus"+gurageSelectedCar);
-				if (gurageSelectedCar != 0 && temp == 1) {
+				int lockedStatus = PlayerPrefs.GetInt ("CarLockedStatus"+gurageSelectedCar);
+				if (gurageSelectedCar != 0 && lockedStatus == 1) {
 					SelectBuyButtons [0].SetActive (false);
 					SelectBuyButtons [1].SetActive (true);
 					upgradeButton.interactable = true;
@@ -480,12 +480,12 @@ public class MainMenus : MonoBehaviour {
     public void RewardPlayer()
     {
 
-        int tem1 = PlayerPrefs.GetInt("cash", 300);
-        int temp3 = PlayerPrefs.GetInt("totalCashEarned");
-        PlayerPrefs.SetInt("totalCashEarned", temp3 + 300);
+        int cash = PlayerPrefs.GetInt("cash", 300);
+        int totalCash = PlayerPrefs.GetInt("totalCashEarned");
+        PlayerPrefs.SetInt("totalCashEarned", totalCash + 300);
         popup.SetActive(true);
         popupMessageText.text = "You have been rewarded 300 cash.";
-        PlayerPrefs.SetInt("cash", tem1 + 300);
+        PlayerPrefs.SetInt("cash", cash + 300);
         AvailableCash.text = PlayerPrefs.GetInt("cash", 300).ToString();
     }
 

@@ -73,19 +73,19 @@ public class playerSetupControlls : MonoBehaviour {
         if(gotWayPoint && !reachedFinishLine)
         distanceTravelled = currentWaypointID * 1000 + Vector3.Distance(lastWaypoint.transform.position, transform.position);
 
-        if(tempDistance > distanceTravelled)
+        if(lastDistance > distanceTravelled)
         {
             _gamePlayManager.wrongwayObject.SetActive(true);
-            tempDistance = distanceTravelled;
+            lastDistance = distanceTravelled;
         }
         else
         {
             _gamePlayManager.wrongwayObject.SetActive(false);
-            tempDistance = distanceTravelled;
+            lastDistance = distanceTravelled;
         }
 
     }
-	float tempDistance;
+	float lastDistance;
     void Start()
     {
         Invoke("getPlayerScript", 1);

@@ -5,19 +5,19 @@ public class testScene : MonoBehaviour
 
     public Transform[] startPoitions;
     public GameObject[] cars;
-    GameObject temp1, temp2;
+    GameObject firstCar, secondCar;
     // Use this for initialization
     void Start()
     {
-        temp1 = Instantiate(cars[0], startPoitions[0].position, startPoitions[0].rotation);
-        temp2 = Instantiate(cars[1], startPoitions[1].position, startPoitions[1].rotation);
-        temp1.GetComponent<RCCCarControllerV2>().canControl = true;
-        temp1.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
-        temp2.GetComponent<RCCCarControllerV2>().canControl = true;
-        temp2.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+        firstCar = Instantiate(cars[0], startPoitions[0].position, startPoitions[0].rotation);
+        secondCar = Instantiate(cars[1], startPoitions[1].position, startPoitions[1].rotation);
+        firstCar.GetComponent<RCCCarControllerV2>().canControl = true;
+        firstCar.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+        secondCar.GetComponent<RCCCarControllerV2>().canControl = true;
+        secondCar.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
         GetComponent<RCCCamManager>().enabled = true;
-        GetComponent<RCCCamManager>().target = temp1.transform;
-        GetComponent<RCCCarCamera>().playerCar = temp1.transform;
+        GetComponent<RCCCamManager>().target = firstCar.transform;
+        GetComponent<RCCCarCamera>().playerCar = firstCar.transform;
     }
 
     // Update is called once per frame
