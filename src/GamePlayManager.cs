@@ -330,7 +330,7 @@ public class GamePlayManager : MonoBehaviour {
     {
         for(int i = 0; i < numberOfStars; i++)
         {
-            playerStars[i].color = new Color(1, 1, 1, 1);
+            playerStars[i].color = Color.white;
         }
     }
     //game setting for pause and restart 

@@ -522,21 +522,21 @@ public class MainMenus : MonoBehaviour {
         if (StagesScrollbar.value < 0.35f)
         {
             scrollbarDots[0].color = new Color(0f, 0.5f, 1f);
-            scrollbarDots[1].color = new Color(1f, 1f, 1f);
-            scrollbarDots[2].color = new Color(1f, 1f, 1f);
+            scrollbarDots[1].color = Color.white;
+            scrollbarDots[2].color = Color.white;
             SeasonText.text = "Season 1 - Desert";
         }
         else if (StagesScrollbar.value > (0.35f) && StagesScrollbar.value < (0.65f))
         {
-            scrollbarDots[0].color = new Color(1f, 1f, 1f);
+            scrollbarDots[0].color = Color.white;
             scrollbarDots[1].color = new Color(0f, 0.5f, 1f);
-            scrollbarDots[2].color = new Color(1f, 1f, 1f);
+            scrollbarDots[2].color = Color.white;
             SeasonText.text = "Season 2 - Skyline";
         }
         else if (StagesScrollbar.value > (0.65f))
         {
-            scrollbarDots[0].color = new Color(1f, 1f, 1f);
-            scrollbarDots[1].color = new Color(1f, 1f, 1f);
+            scrollbarDots[0].color = Color.white;
+            scrollbarDots[1].color = Color.white;
             scrollbarDots[2].color = new Color(0f, 0.5f, 1f);
             SeasonText.text = "Season 3 - Coming Soon";
         }

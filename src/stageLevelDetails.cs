@@ -23,7 +23,7 @@ public class stageLevelDetails : MonoBehaviour {
 	{
 
 		for (int i = 0; i < numberOfStars; i++) {
-			starImages [i].color = new Color (1, 1, 1, 1);
+			starImages [i].color = Color.white;
 		}
 	}
 
